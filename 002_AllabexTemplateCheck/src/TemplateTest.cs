@@ -775,6 +775,7 @@ namespace Allabex.TemplateCheck
         /// <param name="str">Выводимая строка.</param>
         private void PrintMessage(string str)
         {
+            BeginInvoke(new DlgPrintMessage(FormPrintMessage), str);
         }
 
         /// <summary>

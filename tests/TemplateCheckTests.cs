@@ -109,10 +109,14 @@ public class TemplateCheckTests : IDisposable
     [Fact]
     public void ConvertingHandsOverTheScriptOfACleanBookAndListsTheErrorsOfAnother()
     {
-        Open("Итого", "2", "=A2*3");
-        Template.ConvertToScriptFromBook("Шаблон");
+        var path = Open("Итого", "2", "=A2*3");
+        Template.ConvertToScriptFromBook("Книга");
         Assert.True(Ui.WaitFor(() => _script != null));
-        Assert.Equal(string.Join(Environment.NewLine, "Шаблон", "[Лист1]", "R1C1\tИтого", "R2C1\t2", "R3C1\t=R[-1]C*3", ""), _script);
+        Assert.Equal(string.Join(Environment.NewLine, "Книга", "[Лист1]", "R1C1\tИтого", "R2C1\t2", "R3C1\t=R[-1]C*3", ""), _script);
+        _script = null;
+        Template.ConvertToScriptFromFile(path);
+        Assert.True(Ui.WaitFor(() => _script != null));
+        Assert.StartsWith("Шаблон" + Environment.NewLine + "[Лист1]", _script);
         Open("=НЕТ(1)");
         foreach (var name in new[] { "Шаблон", new string('ш', 91) })
         {

@@ -25,7 +25,7 @@ namespace AutoView
             var petrov = new APParticipant { ID = 2, Name = "Петров П. П." };
             var sidorov = new APParticipant { ID = 3, Name = "Сидоров С. С." };
             var nobody = new APParticipant { ID = 0, Name = "Не назначен" };
-            var controller = new PlanListController { DT1 = new DateTime(2026, 3, 1), DT2 = new DateTime(2026, 5, 31), APR = new APResult() };
+            var controller = new PlanListController { DT1 = new DateTime(2026, 3, 9), DT2 = new DateTime(2026, 4, 30), APR = new APResult() };
             controller.APR.Orgs.AddRange(new[]
                 {
                     Org(1, "ООО \"Ромашка\"", PlanId, 0, new DateTime(2026, 3, 2), 10, ivanov, petrov),

@@ -145,8 +145,9 @@ namespace DAG.Views.Gantt.Windows.Forms
             List<DataRow> result = new List<DataRow>();
             foreach (DataRow r in model.Reservations.Select("ResourceID = " + resourceId))
             {
-                if (model.Activities.Rows.Find(r["ActivityID"]) != null)
-                    result.Add(model.Activities.Rows.Find(r["ActivityID"]));
+                DataRow activity = model.Activities.Rows.Find(r["ActivityID"]);
+                if (activity != null)
+                    result.Add(activity);
             }
             return result;
         }

@@ -62,9 +62,12 @@ namespace DAG.Views.Gantt.Windows.Forms
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (_mResource == null || (GanttModel ?? _mTimeLine.GanttModel) == null)
+            if (_mResource == null)
                 return;
-            List<DataRow> activities = GanttChartBase.ReservedActivities(GanttModel ?? _mTimeLine.GanttModel, _mResource.ID);
+            IGanttModel model = GanttModel ?? _mTimeLine.GanttModel;
+            if (model == null)
+                return;
+            List<DataRow> activities = GanttChartBase.ReservedActivities(model, _mResource.ID);
             float width = ClientSize.Width - _mChartPosition;
             using (Brush brush = new SolidBrush(ChartColor))
             {

@@ -576,11 +576,14 @@ namespace Allabex.Cell
 
         private void GridCellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
-            ExcelRange cell = _mSheet.Cells[e.RowIndex + 1, e.ColumnIndex + 1];
-            if (_mEditingCell == new Point(e.ColumnIndex, e.RowIndex))
-                e.Value = Wrap(cell).Formula;
-            else
-                e.Value = cell.Value;
+            lock (_mPackage.Workbook) // проверка шаблона считает книгу в своём потоке
+            {
+                ExcelRange cell = _mSheet.Cells[e.RowIndex + 1, e.ColumnIndex + 1];
+                if (_mEditingCell == new Point(e.ColumnIndex, e.RowIndex))
+                    e.Value = Wrap(cell).Formula;
+                else
+                    e.Value = cell.Value;
+            }
         }
 
         /// <summary>Записать ячейку и запомнить правку для отмены.</summary>

@@ -113,7 +113,8 @@ namespace Allabex.CellConvert
                 return;
             for (int row = sheet.Dimension.Start.Row; row <= sheet.Dimension.End.Row; row++)
                 for (int column = sheet.Dimension.Start.Column; column <= sheet.Dimension.End.Column; column++)
-                    action(sheet.Cells[row, column], "R" + row + "C" + column);
+                    lock (sheet.Workbook) // таблица CellForm читает книгу в потоке окна
+                        action(sheet.Cells[row, column], "R" + row + "C" + column);
         }
 
         private void AddError(string sheet, string address, string message)

@@ -144,6 +144,23 @@ public class TemplateCheckTests : IDisposable
     }
 
     [Fact]
+    public void BreakingAConversionFromTheMenuEnablesTheGridAgainAndTheNextCheckReports()
+    {
+        var gate = new ManualResetEvent(false);
+        Ui.Field<Allabex.CellConvert.CellConvert>(Template, "_mCellConverter").LoopBackMethod += message => gate.WaitOne(10000);
+        Open("=НЕТ(1)");
+        Template.ConvertToScriptFromBook("Шаблон");
+        Assert.True(Ui.WaitFor(() => Status[0].Text == "Проверка шаблона"));
+        _form.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Прервать").PerformClick();
+        gate.Set();
+        Assert.True(Ui.Field<CellForm>(Template, "ksCell1").Enabled);
+        Click("Проверить");
+        Assert.True(Ui.WaitFor(() => _checks == 1));
+        Assert.Equal("R1C1", Errors.Single().SubItems[2].Text);
+        Assert.Null(_script);
+    }
+
+    [Fact]
     public void TheHostsFormulaEditorIsAskedForTheCurrentCellAndItsAnswerLandsInIt()
     {
         Open("Итого", "1");

@@ -385,6 +385,7 @@ namespace Allabex.TemplateCheck
             ksCell1.Enabled = false;
             Focus();
             _mOperationType = OperationType.TemplateCheck;
+            _mShowMessage = true;
             _mThread = new Thread(TemplateCheck);
             _mThread.Start(workBook);            
         }

@@ -25,7 +25,7 @@ namespace TemplateCheckExample
         {
             var menu = new MenuStrip();
             menu.Items.Add("Преобразовать в скрипт", null, delegate { Template.ConvertToScriptFromBook(Path.GetFileNameWithoutExtension(Template.FileName)); });
-            menu.Items.Add("Прервать", null, delegate { Template.BreakTemlateConverting(); });
+            menu.Items.Add("Прервать", null, delegate { Template.BreakTemlateConverting(); Template.Refresh(); });
             Template.TemplateConvertedEvent += ShowScript;
             Controls.AddRange(new Control[] { Template, Script, menu });
             MainMenuStrip = menu;

@@ -62,6 +62,17 @@ public class TemplateCheckTests : IDisposable
         Ui.All<ToolStrip>(Ui.Field<CellForm>(Template, "ksCell1")).SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == caption).PerformClick();
     }
 
+    /// <summary>Opens a book of the cell and starts its conversion, which waits on the returned gate once it reports progress.</summary>
+    private ManualResetEvent StartHeldConversion(string cell)
+    {
+        var gate = new ManualResetEvent(false);
+        Ui.Field<Allabex.CellConvert.CellConvert>(Template, "_mCellConverter").LoopBackMethod += message => gate.WaitOne(10000);
+        Open(cell);
+        Template.ConvertToScriptFromBook("Шаблон");
+        Assert.True(Ui.WaitFor(() => Status[0].Text == "Проверка шаблона"));
+        return gate;
+    }
+
     private string[] Column(int rows)
     {
         return Enumerable.Range(1, rows).Select(row => Template.GetCell("R" + row + "C1").Formula).ToArray();
@@ -132,11 +143,7 @@ public class TemplateCheckTests : IDisposable
     [Fact]
     public void EscapeDuringARunReportsTheInterruptionAndRaisesItsEvent()
     {
-        var gate = new ManualResetEvent(false);
-        Ui.Field<Allabex.CellConvert.CellConvert>(Template, "_mCellConverter").LoopBackMethod += message => gate.WaitOne(10000);
-        Open("=1+2");
-        Template.ConvertToScriptFromBook("Шаблон");
-        Assert.True(Ui.WaitFor(() => Status[0].Text == "Проверка шаблона"));
+        var gate = StartHeldConversion("=1+2");
         Ui.Call(Template, "OnKeyPress", new KeyPressEventArgs((char)Keys.Escape));
         Assert.Equal("Преобразование прервано пользователем", Status[0].Text);
         Assert.Equal("", _script);
@@ -146,11 +153,7 @@ public class TemplateCheckTests : IDisposable
     [Fact]
     public void BreakingAConversionFromTheMenuEnablesTheGridAgainAndTheNextCheckReports()
     {
-        var gate = new ManualResetEvent(false);
-        Ui.Field<Allabex.CellConvert.CellConvert>(Template, "_mCellConverter").LoopBackMethod += message => gate.WaitOne(10000);
-        Open("=НЕТ(1)");
-        Template.ConvertToScriptFromBook("Шаблон");
-        Assert.True(Ui.WaitFor(() => Status[0].Text == "Проверка шаблона"));
+        var gate = StartHeldConversion("=НЕТ(1)");
         _form.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Прервать").PerformClick();
         gate.Set();
         Assert.True(Ui.Field<CellForm>(Template, "ksCell1").Enabled);

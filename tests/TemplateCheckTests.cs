@@ -138,12 +138,22 @@ public class TemplateCheckTests : IDisposable
             Assert.Single(Errors);
         }
         Assert.Equal("Длина имени шаблона должна быть меньше 90 символов ", Errors[0].SubItems[3].Text);
+        var text = Path.Combine(_dir, "Текст.xlsx");
+        File.WriteAllText(text, "не книга");
+        _script = null;
+        Template.ConvertToScriptFromFile(text);
+        Assert.True(Ui.WaitFor(() => _script != null));
+        Assert.Equal("", _script);
+        Assert.Single(Errors);
     }
 
     [Fact]
-    public void EscapeDuringARunReportsTheInterruptionAndRaisesItsEvent()
+    public void OnlyEscapeDuringARunReportsTheInterruptionAndRaisesItsEvent()
     {
         var gate = StartHeldConversion("=1+2");
+        Ui.Call(Template, "OnKeyPress", new KeyPressEventArgs('a'));
+        Assert.Equal("Проверка шаблона", Status[0].Text);
+        Assert.Null(_script);
         Ui.Call(Template, "OnKeyPress", new KeyPressEventArgs((char)Keys.Escape));
         Assert.Equal("Преобразование прервано пользователем", Status[0].Text);
         Assert.Equal("", _script);

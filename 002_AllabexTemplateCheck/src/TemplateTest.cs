@@ -273,8 +273,8 @@ namespace Allabex.TemplateCheck
                 // instead.
                 if (((string)filename).Length <= 90)
                 {
-                    // A single space is stored before converting, so a run that throws or has
-                    // errors reports this rather than the previous run's script.
+                    // A single space is stored before converting, so the previous run's script is
+                    // never reported for this one.
                     _mTemplateScript = " ";
                     // Conversion runs only when the converter holds no errors; otherwise the
                     // script stays a single space.
@@ -287,8 +287,13 @@ namespace Allabex.TemplateCheck
                             else
                                 _mTemplateScript = _mCellConverter.ConvertToString((string)filename);
                         }
-                        catch (Exception)
+                        catch (ThreadAbortException)
                         {
+                        }
+                        catch (Exception ex)
+                        {
+                            _mCellConverter.ErrorsCount++;
+                            _mCellConverter.Errors = " \t \t" + ex.Message;
                         }
                     }
                 }
@@ -634,6 +639,7 @@ namespace Allabex.TemplateCheck
                     }
                     if (_mOperationType == OperationType.TemplateConvert)
                     {
+                        _mOperationType = OperationType.None;
                         if(TemplateConvertedEvent != null)
                         { TemplateConvertedEvent(""); }
                         FormPrintMessage("Преобразование прервано пользователем");
@@ -641,6 +647,7 @@ namespace Allabex.TemplateCheck
 
                     if (_mOperationType == OperationType.TemplateCheck)
                     {
+                        _mOperationType = OperationType.None;
                         if (TemplateCheckedEvent != null)
                         { TemplateCheckedEvent(); }
                         FormPrintMessage("Проверка прервана пользователем");
@@ -671,7 +678,7 @@ namespace Allabex.TemplateCheck
         /// </summary>
         private void TemplateTest_KeyPress(object sender, KeyPressEventArgs e)
         {
-            splitContainer1_KeyPress(null, new KeyPressEventArgs((char)Keys.Escape));
+            splitContainer1_KeyPress(null, e);
         }
 
         /// <summary>

@@ -88,8 +88,7 @@ namespace AutoCalc.Win
       // shared toolbar setup adds is hidden.
       foreach (ToolBase tool in toolbarsManager.Toolbars[0].Tools)
       {
-        string str = controller.GetLeafCode(tool.Key);
-        switch (str)
+        switch (controller.GetLeafCode(tool.Key))
         {
           case RevizorDataController.BUTTON_GANTT:
           case RevizorDataController.BUTTON_SCHEDULE:
@@ -309,7 +308,7 @@ namespace AutoCalc.Win
     {
       switch (key)
       {
-        case Allabex.Revizor.DomainControllers.RevizorDataController.BUTTON_GANTT:
+        case RevizorDataController.BUTTON_GANTT:
           using (new WaitCursor())
           {
             // The load chart belongs to the schedule view, so it is hidden and shown together with
@@ -319,7 +318,7 @@ namespace AutoCalc.Win
             ganttChart.Visible = true;
           }
           break;
-        case Allabex.Revizor.DomainControllers.RevizorDataController.BUTTON_SCHEDULE:
+        case RevizorDataController.BUTTON_SCHEDULE:
           using (new WaitCursor())
           {
             ganttChart.Visible = false;

@@ -310,13 +310,11 @@ namespace Allabex.TemplateCheck
                 // not wait, and the worker ends without blocking on the UI.
                 if (_mCellConverter.ErrorsCount > 0)
                 {
-                    var dlg = new DlgShowErrorWindow(ShowError);
-                    BeginInvoke(dlg, true);
+                    BeginInvoke(new DlgShowErrorWindow(ShowError), true);
                 }
                 else
                 {
-                    var dlg = new DlgShowErrorWindow(ShowError);
-                    BeginInvoke(dlg, false);
+                    BeginInvoke(new DlgShowErrorWindow(ShowError), false);
                 }
             }
             // Restored for the next check; the conversion methods clear it so that a TemplateCheck
@@ -411,14 +409,12 @@ namespace Allabex.TemplateCheck
             {
                 if (_mCellConverter.ErrorsCount > 0)
                 {
-                    var dlg = new DlgShowErrorWindow(ShowError);
-                    BeginInvoke(dlg, true);
+                    BeginInvoke(new DlgShowErrorWindow(ShowError), true);
                 }
                 else
                 {
-                    var dlg = new DlgShowErrorWindow(ShowError);
-                    BeginInvoke(dlg, false);
-                    MessageBox.Show(@"Ошибок нет", @"Проверка шаблона", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                    BeginInvoke(new DlgShowErrorWindow(ShowError), false);
+                    MessageBox.Show(@"Ошибок нет", @"Проверка шаблона", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             _mShowMessage = true;
@@ -766,13 +762,13 @@ namespace Allabex.TemplateCheck
             // Text before the first tab goes to label 0 and text after it to label 1; anything
             // after a second tab is dropped. Split always returns at least one element, so label 0
             // is always written.
-            string[] arms = str.Split('\t');
-            if (arms.Length > 0)
-                statusStrip1.Items[0].Text = arms[0];
+            string[] parts = str.Split('\t');
+            if (parts.Length > 0)
+                statusStrip1.Items[0].Text = parts[0];
             else
                 statusStrip1.Items[1].Text = "";
-            if (arms.Length > 1)
-                statusStrip1.Items[1].Text = arms[1];
+            if (parts.Length > 1)
+                statusStrip1.Items[1].Text = parts[1];
             else
                 statusStrip1.Items[1].Text = "";
         }
